@@ -1,0 +1,6 @@
+using System.Security.Cryptography;
+
+namespace Billing {
+	internal class PlaceholderHelper {
+	}
+}
