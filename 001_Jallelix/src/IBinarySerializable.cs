@@ -1,0 +1,7 @@
+using System.IO;
+
+namespace Jallelix {
+	public interface IBinarySerializable {
+		void Write(BinaryWriter writer);
+	}
+}
