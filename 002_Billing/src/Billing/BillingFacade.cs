@@ -18,7 +18,7 @@ namespace Billing {
         /// </summary>
         public static BillingPlatform Platform() {
             if (service != null) {
-                return service.a().Platform();
+                return service.a().Platform;
             } else {
                 return BillingPlatform.UnityEditor;
             }
@@ -41,7 +41,7 @@ namespace Billing {
         public static void Initialize(List<ProductDefinition> purchasableItems = null) {
             if (service == null) {
                 ConfigLoader loader = new ConfigLoader(new NativeStoreBridge(), new ReceiptVerifier(), new ConfigProvider(), Application.platform, purchasableItems);
-                ProductCatalog catalog = loader.Catalog();
+                ProductCatalog catalog = loader.Catalog;
 
                 // The host object is marked DontDestroyOnLoad so the attached component and the
                 // service survive scene changes.
@@ -83,19 +83,19 @@ namespace Billing {
         /// service without a null check, so they throw if called before Initialize.
         /// </summary>
         public static Product[] GetPurchasedItems() {
-            return service.a().ProductList().ToArray();
+            return service.a().ProductList.ToArray();
         }
 
         public static Product[] GetProducts() {
-            return service.a().NonConsumables().ToArray();
+            return service.a().NonConsumables.ToArray();
         }
 
         public static Product[] GetUnpurchasedProducts() {
-            return service.a().Consumables().ToArray();
+            return service.a().Consumables.ToArray();
         }
 
         public static Product[] GetRefundedProducts() {
-            return service.a().Subscriptions().ToArray();
+            return service.a().Subscriptions.ToArray();
         }
 
         public static string[] GetRecentLogs() {
@@ -222,7 +222,7 @@ namespace Billing {
             }
         }
 
-        static void OnBillingError(BillingError res) {
+        static void OnBillingError(ErrorCode res) {
 
             if (errorHandlers != null) {
                 errorHandlers(res);
@@ -254,7 +254,7 @@ namespace Billing {
         static Action<RestoreMode> stateHandlers;
         static Action<global::PurchaseOutcome> purchaseOutcomeHandlers;
         static Action<Product> purchaseCompletedHandlers;
-        static Action<BillingError> errorHandlers;
+        static Action<ErrorCode> errorHandlers;
         static Action<Product> refundedHandlers;
         static Action<Product> failedHandlers;
         static Action<bool> statusHandlers;
@@ -272,8 +272,8 @@ namespace Billing {
         public static void AddAvailabilityHandler(Action<Product> handler) { purchaseCompletedHandlers += handler; }
         public static void RemoveAvailabilityHandler(Action<Product> handler) { purchaseCompletedHandlers -= handler; }
 
-        public static void AddAvailabilityHandler(Action<BillingError> handler) { errorHandlers += handler; }
-        public static void RemoveAvailabilityHandler(Action<BillingError> handler) { errorHandlers -= handler; }
+        public static void AddAvailabilityHandler(Action<ErrorCode> handler) { errorHandlers += handler; }
+        public static void RemoveAvailabilityHandler(Action<ErrorCode> handler) { errorHandlers -= handler; }
 
         public static void AddProductRefundedHandler(Action<Product> handler) { refundedHandlers += handler; }
         public static void RemoveProductRefundedHandler(Action<Product> handler) { refundedHandlers -= handler; }

@@ -184,7 +184,7 @@ namespace Billing {
         public Product FindProduct(string productId) {
             Product product = this.Products.Find(p => p.a() == productId);
             if (product == null) {
-                this.logger.a(BillingStrings.GetString76(), productId);
+                this.logger.LogWarning(BillingStrings.GetString76(), productId);
             }
             return product;
         }
@@ -198,22 +198,22 @@ namespace Billing {
         }
         public List<Product> NonConsumables {
             get {
-                return this.Products.FindAll(p => p.B() == PurchaseType.NonConsumable);
+                return this.Products.FindAll(p => p.B() == ProductKind.NonConsumable);
             }
         }
         public List<Product> Consumables {
             get {
-                return this.Products.FindAll(p => p.B() == PurchaseType.Consumable);
+                return this.Products.FindAll(p => p.B() == ProductKind.Consumable);
             }
         }
         public List<Product> Subscriptions {
             get {
-                return this.Products.FindAll(p => p.B() == PurchaseType.Subscription);
+                return this.Products.FindAll(p => p.B() == ProductKind.Subscription);
             }
         }
         public List<Product> NonSubscriptions {
             get {
-                return this.Products.FindAll(p => p.B() != PurchaseType.Subscription);
+                return this.Products.FindAll(p => p.B() != ProductKind.Subscription);
             }
         }
     }

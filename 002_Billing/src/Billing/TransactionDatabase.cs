@@ -16,7 +16,7 @@ namespace Billing {
 
         public ConfigLoader(IReaderFactory readerFactory, IPreferenceStore storage, ILogger logger, RuntimePlatform platform, List<ProductDefinition> additionalProducts = null) {
             this.storage = storage;
-            logger.a(BillingStrings.GetString47());
+            logger.SetName(BillingStrings.GetString47());
 
             this.ConfigText = readerFactory.OpenReader(BillingStrings.GetString48()).ReadToEnd();
             this.Catalog = new ProductCatalog(this.ConfigText, platform, logger, additionalProducts);
@@ -73,11 +73,11 @@ namespace Billing {
         }
         public bool RecordPurchase(Product product, string transactionId) {
             var num = this.GetPurchaseCount(product);
-            if (product.B() == PurchaseType.NonConsumable && num != 0) {
-                logger.a(BillingStrings.GetString60(), product.a());
+            if (product.B() == ProductKind.NonConsumable && num != 0) {
+                logger.LogWarning(BillingStrings.GetString60(), product.a());
                 return false;
             }
-            if (product.B() == PurchaseType.Consumable && transactionId != null) {
+            if (product.B() == ProductKind.Consumable && transactionId != null) {
                 if (receipts.Contains(transactionId)) {
                     logger.LogFormat(BillingStrings.GetString61(), transactionId);
                     return false;

@@ -1,0 +1,6 @@
+namespace Billing
+{
+	public interface IProductSource
+	{
+	}
+}

@@ -1,0 +1,6 @@
+namespace Billing
+{
+	public class TransactionRequest
+	{
+	}
+}
