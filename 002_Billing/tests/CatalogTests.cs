@@ -7,7 +7,7 @@ using UnityEngine;
 using Xunit;
 
 public class CatalogTests {
-	static readonly string Inventory = File.ReadAllText(Path.Combine(System.AppContext.BaseDirectory, "Resources", "s48.json"));
+	internal static readonly string Inventory = File.ReadAllText(Path.Combine(System.AppContext.BaseDirectory, "Resources", "s48.json"));
 
 	[Fact]
 	public void CatalogueReadsEachPlatformAndSerializesBack() {

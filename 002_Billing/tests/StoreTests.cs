@@ -11,7 +11,7 @@ using UnityEngine;
 using Xunit;
 
 public class StoreTests {
-	static readonly string Inventory = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources", "s48.json"));
+	static readonly string Inventory = CatalogTests.Inventory;
 
 	class Text : IReaderFactory {
 		public string Value;
