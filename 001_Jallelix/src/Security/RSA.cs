@@ -9,31 +9,31 @@ namespace Jallelix.Security {
 				var blockLength = rsa.KeySize / 8;
 				// Largest plaintext per PKCS#1 v1.5 block: 1024-bit key gives 128 - 11 = 117
 				// bytes.
-				var encryptedLength = (rsa.KeySize - 384) / 8 + 37;
+				var chunkLength = (rsa.KeySize - 384) / 8 + 37;
 
-				if (source.Length <= encryptedLength) {
+				if (source.Length <= chunkLength) {
 					return rsa.Encrypt(source, false);
 				}
 
 				// Ceiling division, e.g. 300 bytes needs 3 blocks of 117 and the output is 3 * 128
 				// = 384 bytes.
-				var blockCount = source.Length / encryptedLength;
-				if (source.Length % encryptedLength > 0) {
+				var blockCount = source.Length / chunkLength;
+				if (source.Length % chunkLength > 0) {
 					blockCount += 1;
 				}
 				var result = new Byte[blockCount * blockLength];
-				var source2 = new Byte[encryptedLength];
+				var chunk = new Byte[chunkLength];
 				for (var i = 0; i < blockCount; i++) {
-					var length = Math.Min(encryptedLength, source.Length - i * encryptedLength);
+					var length = Math.Min(chunkLength, source.Length - i * chunkLength);
 					// The last block may be shorter; a right-sized array avoids encrypting stale
 					// trailing bytes.
-					if (length != source2.Length) {
-						source2 = new Byte[length];
+					if (length != chunk.Length) {
+						chunk = new Byte[length];
 					}
-					Buffer.BlockCopy(source, i * encryptedLength, source2, 0, length);
+					Buffer.BlockCopy(source, i * chunkLength, chunk, 0, length);
 					// Each block encrypts to exactly blockLength bytes, so blocks are laid end to
 					// end.
-					Buffer.BlockCopy(rsa.Encrypt(source2, false), 0, result, i * blockLength, blockLength);
+					Buffer.BlockCopy(rsa.Encrypt(chunk, false), 0, result, i * blockLength, blockLength);
 				}
 				return result;
 			}
