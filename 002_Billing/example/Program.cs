@@ -5,9 +5,9 @@ using Billing;
 // The Unity host's part: handlers that print, then the calls a game makes.
 // Usage: dotnet run --project 002_Billing/example -- <product ids...>
 BillingFacade.AddAvailabilityHandler((RestoreMode mode) => Console.WriteLine("ready: " + mode));
-BillingFacade.AddAvailabilityHandler((global::PurchaseOutcome sold) => Console.WriteLine("sold: " + sold.A().a() + " receipt " + sold.a()));
+BillingFacade.AddAvailabilityHandler((global::PurchaseOutcome sold) => Console.WriteLine("sold: " + sold.Product().Id() + " receipt " + sold.Receipt()));
 BillingFacade.AddAvailabilityHandler((ErrorCode code) => Console.WriteLine("error: " + code));
-BillingFacade.AddProductFailedHandler(product => Console.WriteLine("failed: " + product.a()));
+BillingFacade.AddProductFailedHandler(product => Console.WriteLine("failed: " + product.Id()));
 BillingFacade.AddAvailabilityHandler((bool restored) => Console.WriteLine("restored: " + restored));
 
 BillingFacade.Initialize();
@@ -36,5 +36,5 @@ foreach (var line in BillingFacade.GetRecentLogs()) {
 }
 
 static string Ids(Product[] products) {
-	return string.Join(", ", products.Select(p => p.a()));
+	return string.Join(", ", products.Select(p => p.Id()));
 }

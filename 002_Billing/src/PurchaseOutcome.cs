@@ -12,11 +12,11 @@ public class PurchaseOutcome {
         this.receipt = receipt;
     }
 
-    public Product A() {
+    public Product Product() {
         return this.product;
     }
 
-    public string a() {
+    public string Receipt() {
         return this.receipt;
     }
 }

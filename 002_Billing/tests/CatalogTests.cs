@@ -15,23 +15,23 @@ public class CatalogTests {
 		var android = new ProductCatalog(Inventory, RuntimePlatform.Android, new ConfigProvider(), added);
 		Assert.Equal(BillingPlatform.GooglePlay, android.Platform);
 		Assert.Equal(6, android.Products.Count);
-		Assert.Equal(ProductKind.Consumable, android.FindProduct("gold.small").B());
-		Assert.Equal("coins", android.FindProduct("coins").f());
-		Assert.Equal("com.game.no.ads", android.FindProduct("no.ads").f());
-		Assert.Equal(1000m, android.FindPriceSet("gold").a()["gold.large"]);
+		Assert.Equal(ProductKind.Consumable, android.FindProduct("gold.small").Kind());
+		Assert.Equal("coins", android.FindProduct("coins").StoreId());
+		Assert.Equal("com.game.no.ads", android.FindProduct("no.ads").StoreId());
+		Assert.Equal(1000m, android.FindPriceSet("gold").Amounts()["gold.large"]);
 		Assert.Null(android.FindPriceSet("gems"));
-		Assert.Equal(ProductKind.Consumable, android.AddProduct().B());
+		Assert.Equal(ProductKind.Consumable, android.AddProduct().Kind());
 
 		Assert.Equal(BillingPlatform.AppleAppStore, new ProductCatalog(Inventory, RuntimePlatform.IPhonePlayer, new ConfigProvider()).Platform);
 		var editor = new ProductCatalog(Inventory, RuntimePlatform.WindowsEditor, new ConfigProvider());
 		Assert.Equal(BillingPlatform.UnityEditor, editor.Platform);
-		Assert.Equal("no.ads", editor.FindProduct("no.ads").f());
+		Assert.Equal("no.ads", editor.FindProduct("no.ads").StoreId());
 
 		var json = JsonReader.A(android.Serialize());
 		var again = new ProductCatalog(json, RuntimePlatform.Android, new ConfigProvider());
 		Assert.Equal(json, JsonReader.A(again.Serialize()));
 		Assert.Equal(7, again.Products.Count);
-		Assert.Equal(ProductKind.Subscription, again.FindProduct("coins").B());
+		Assert.Equal(ProductKind.Subscription, again.FindProduct("coins").Kind());
 	}
 
 	[Fact]
@@ -39,7 +39,7 @@ public class CatalogTests {
 		var catalog = new ProductCatalog(Inventory, RuntimePlatform.Android, new ConfigProvider());
 		var ids = new PlatformIdMap(catalog);
 		Assert.Equal("com.game.vip.month", ids.GetStoreId(catalog.FindProduct("vip.month")));
-		Assert.Equal("vip.month", ids.GetProduct("com.game.vip.month").a());
+		Assert.Equal("vip.month", ids.GetProduct("com.game.vip.month").Id());
 		Assert.Equal(5, ids.GetStoreIds().Length);
 		Assert.False(ids.ContainsStoreId("vip.month"));
 		Assert.Throws<System.ArgumentException>(() => ids.GetStoreId(new Product()));

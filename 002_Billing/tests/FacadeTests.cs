@@ -23,7 +23,7 @@ public class FacadeTests {
 	}
 
 	static string[] Ids(Product[] products) {
-		return products.Select(p => p.a()).ToArray();
+		return products.Select(p => p.Id()).ToArray();
 	}
 
 	[Fact]
@@ -39,7 +39,7 @@ public class FacadeTests {
 		Assert.Equal(new[] { "no.ads", "level.pack" }, Ids(BillingFacade.GetProducts()));
 		Assert.Equal(new[] { "gold.small", "gold.large" }, Ids(BillingFacade.GetUnpurchasedProducts()));
 		Assert.Equal(new[] { "vip.month" }, Ids(BillingFacade.GetRefundedProducts()));
-		Assert.Equal(ProductKind.Subscription, BillingFacade.GetProduct("vip.month").B());
+		Assert.Equal(ProductKind.Subscription, BillingFacade.GetProduct("vip.month").Kind());
 		Assert.Null(BillingFacade.GetProduct("sword"));
 	}
 
@@ -49,9 +49,9 @@ public class FacadeTests {
 		var failed = new List<string>();
 		var errors = new List<ErrorCode>();
 		var sold = new List<string>();
-		Action<Product> onFailed = p => failed.Add(p.a());
+		Action<Product> onFailed = p => failed.Add(p.Id());
 		Action<ErrorCode> onError = errors.Add;
-		Action<global::PurchaseOutcome> onSold = o => sold.Add(o.A().a() + " " + o.a());
+		Action<global::PurchaseOutcome> onSold = o => sold.Add(o.Product().Id() + " " + o.Receipt());
 		BillingFacade.AddProductFailedHandler(onFailed);
 		BillingFacade.AddAvailabilityHandler(onError);
 		BillingFacade.AddAvailabilityHandler(onSold);
@@ -101,7 +101,7 @@ public class FacadeTests {
 		var restored = new List<bool>();
 		var refunded = new List<string>();
 		Action<bool> onRestored = restored.Add;
-		Action<Product> onRefunded = p => refunded.Add(p.a());
+		Action<Product> onRefunded = p => refunded.Add(p.Id());
 		BillingFacade.AddAvailabilityHandler(onRestored);
 		BillingFacade.AddProductRefundedHandler(onRefunded);
 		try {

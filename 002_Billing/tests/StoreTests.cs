@@ -33,7 +33,7 @@ public class StoreTests {
 		var heard = new List<string>();
 		service.A((bool ready) => heard.Add("ready " + ready));
 		service.A((ErrorCode code) => heard.Add(code.ToString()));
-		service.A((Product product) => heard.Add("failed " + product.a()));
+		service.A((Product product) => heard.Add("failed " + product.Id()));
 		service.C((bool restored) => heard.Add("restored " + restored));
 		service.AddListener(() => heard.Add("state " + service.b()));
 		service.F().Initialize();

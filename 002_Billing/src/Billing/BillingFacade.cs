@@ -214,7 +214,7 @@ namespace Billing {
         static void OnPurchaseOutcome(global::PurchaseOutcome res) {
 
             if (purchaseCompletedHandlers != null) {
-                purchaseCompletedHandlers(res.A());
+                purchaseCompletedHandlers(res.Product());
             }
 
             if (purchaseOutcomeHandlers != null) {

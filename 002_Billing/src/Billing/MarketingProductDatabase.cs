@@ -17,8 +17,8 @@ namespace Billing {
             this.storeIdsById = new Dictionary<string, string>();
             this.idsByStoreId = new Dictionary<string, string>();
             foreach (var current in this.Catalog.Products) {
-                this.storeIdsById[current.a()] = current.f();
-                this.idsByStoreId[current.f()] = current.a();
+                this.storeIdsById[current.Id()] = current.StoreId();
+                this.idsByStoreId[current.StoreId()] = current.Id();
             }
         }
         public string[] GetStoreIds() {
@@ -29,10 +29,10 @@ namespace Billing {
             return list.ToArray();
         }
         public string GetStoreId(Product product) {
-            if (!this.storeIdsById.ContainsKey(product.a())) {
-                throw new System.ArgumentException(BillingStrings.GetString42() + product.a());
+            if (!this.storeIdsById.ContainsKey(product.Id())) {
+                throw new System.ArgumentException(BillingStrings.GetString42() + product.Id());
             }
-            return this.storeIdsById[product.a()];
+            return this.storeIdsById[product.Id()];
         }
         public Product GetProduct(string storeId) {
             string text = this.idsByStoreId[storeId];

@@ -27,19 +27,19 @@ namespace Billing {
         }, BillingPlatform.UnityEditor) {
         }
 
-        public string a() {
+        public string Id() {
             return this.id;
         }
 
-        public string f() {
+        public string StoreId() {
             return ProductFieldReader.A(this.data, this.platform.ToString(), this.id);
         }
 
-        public ProductKind B() {
+        public ProductKind Kind() {
             return ProductFieldReader.a<ProductKind>(this.data, BillingStrings.GetString9());
         }
 
-        public Dictionary<string, object> H() {
+        public Dictionary<string, object> Data() {
             return new Dictionary<string, object>(this.data);
         }
     }

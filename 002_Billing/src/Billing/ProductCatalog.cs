@@ -10,10 +10,10 @@ namespace Billing {
     public class ProductCatalog {
         private ILogger logger;
         public List<Product> Products;
-        public List<o> PriceSets;
+        public List<PriceSet> PriceSets;
         public ProductCatalog(string json, RuntimePlatform platform, ILogger logger, List<ProductDefinition> additionalProducts = null) {
             this.Products = new List<Product>();
-            this.PriceSets = new List<o>();
+            this.PriceSets = new List<PriceSet>();
             this.logger = logger;
             var dictionary = (Dictionary<string, object>)JsonReader.A(json);
             this.AppKey = ProductFieldReader.A(dictionary, BillingStrings.GetString63(), string.Empty);
@@ -81,13 +81,13 @@ namespace Billing {
                 using (var definitionEnumerator = additionalProducts.GetEnumerator()) {
                     while (definitionEnumerator.MoveNext()) {
                         var current2 = definitionEnumerator.Current;
-                        var product = new Product(current2.A(), new Dictionary<string, object> {
+                        var product = new Product(current2.Id(), new Dictionary<string, object> {
                             {
                                 BillingStrings.GetString9(),
-                                current2.a().ToString()
+                                current2.Kind().ToString()
                             }
                         }, this.Platform);
-                        if (!this.Products.Exists(p => p.a() == product.a())) {
+                        if (!this.Products.Exists(p => p.Id() == product.Id())) {
                             this.Products.Add(product);
                         }
                     }
@@ -120,7 +120,7 @@ namespace Billing {
         public string SamsungGroupId { get; set; }
 
         private void LoadPriceSets(Dictionary<string, object> addData) {
-            this.PriceSets = new List<o>();
+            this.PriceSets = new List<PriceSet>();
             var priceSetsData = ProductFieldReader.A(addData, BillingStrings.GetString75());
             if (priceSetsData != null) {
                 using (var priceSetEnumerator = priceSetsData.GetEnumerator()) {
@@ -133,7 +133,7 @@ namespace Billing {
                                 prices.Add(current2.Key, decimal.Parse(current2.Value.ToString()));
                             }
                         }
-                        this.PriceSets.Add(new o(current.Key, prices));
+                        this.PriceSets.Add(new PriceSet(current.Key, prices));
                     }
                 }
             }
@@ -160,7 +160,7 @@ namespace Billing {
             using (var productEnumerator = this.Products.GetEnumerator()) {
                 while (productEnumerator.MoveNext()) {
                     var current = productEnumerator.Current;
-                    productsData.Add(current.a(), current.H());
+                    productsData.Add(current.Id(), current.Data());
                 }
             }
             dictionary.Add(BillingStrings.GetString74(), productsData);
@@ -169,27 +169,27 @@ namespace Billing {
                 while (priceSetEnumerator.MoveNext()) {
                     var current2 = priceSetEnumerator.Current;
                     var prices = new Dictionary<string, object>();
-                    using (var priceEnumerator = current2.a().GetEnumerator()) {
+                    using (var priceEnumerator = current2.Amounts().GetEnumerator()) {
                         while (priceEnumerator.MoveNext()) {
                             var current3 = priceEnumerator.Current;
                             prices.Add(current3.Key, current3.Value);
                         }
                     }
-                    priceSetsData.Add(current2.A(), prices);
+                    priceSetsData.Add(current2.Name(), prices);
                 }
             }
             dictionary.Add(BillingStrings.GetString75(), priceSetsData);
             return dictionary;
         }
         public Product FindProduct(string productId) {
-            Product product = this.Products.Find(p => p.a() == productId);
+            Product product = this.Products.Find(p => p.Id() == productId);
             if (product == null) {
                 this.logger.LogWarning(BillingStrings.GetString76(), productId);
             }
             return product;
         }
-        public o FindPriceSet(string name) {
-            return this.PriceSets.Find(p => p.A() == name);
+        public PriceSet FindPriceSet(string name) {
+            return this.PriceSets.Find(p => p.Name() == name);
         }
         public List<Product> ProductList {
             get {
@@ -198,22 +198,22 @@ namespace Billing {
         }
         public List<Product> NonConsumables {
             get {
-                return this.Products.FindAll(p => p.B() == ProductKind.NonConsumable);
+                return this.Products.FindAll(p => p.Kind() == ProductKind.NonConsumable);
             }
         }
         public List<Product> Consumables {
             get {
-                return this.Products.FindAll(p => p.B() == ProductKind.Consumable);
+                return this.Products.FindAll(p => p.Kind() == ProductKind.Consumable);
             }
         }
         public List<Product> Subscriptions {
             get {
-                return this.Products.FindAll(p => p.B() == ProductKind.Subscription);
+                return this.Products.FindAll(p => p.Kind() == ProductKind.Subscription);
             }
         }
         public List<Product> NonSubscriptions {
             get {
-                return this.Products.FindAll(p => p.B() != ProductKind.Subscription);
+                return this.Products.FindAll(p => p.Kind() != ProductKind.Subscription);
             }
         }
     }

@@ -11,11 +11,11 @@ namespace Billing {
             this.kind = kind;
         }
 
-        public string A() {
+        public string Id() {
             return this.id;
         }
 
-        public ProductKind a() {
+        public ProductKind Kind() {
             return this.kind;
         }
     }

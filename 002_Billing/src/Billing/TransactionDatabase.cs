@@ -69,15 +69,15 @@ namespace Billing {
             receipts = ProductFieldReader.A(text);
         }
         public int GetPurchaseCount(Product product) {
-            return this.storage.GetInt(this.GetKey(product.a()), 0);
+            return this.storage.GetInt(this.GetKey(product.Id()), 0);
         }
         public bool RecordPurchase(Product product, string transactionId) {
             var num = this.GetPurchaseCount(product);
-            if (product.B() == ProductKind.NonConsumable && num != 0) {
-                logger.LogWarning(BillingStrings.GetString60(), product.a());
+            if (product.Kind() == ProductKind.NonConsumable && num != 0) {
+                logger.LogWarning(BillingStrings.GetString60(), product.Id());
                 return false;
             }
-            if (product.B() == ProductKind.Consumable && transactionId != null) {
+            if (product.Kind() == ProductKind.Consumable && transactionId != null) {
                 if (receipts.Contains(transactionId)) {
                     logger.LogFormat(BillingStrings.GetString61(), transactionId);
                     return false;
@@ -88,16 +88,16 @@ namespace Billing {
                 receipts.Add(transactionId);
                 this.storage.SetString(BillingStrings.GetString58(), JsonReader.A(receipts));
             }
-            this.storage.SetInt(this.GetKey(product.a()), num + 1);
+            this.storage.SetInt(this.GetKey(product.Id()), num + 1);
             return true;
         }
         public void ResetPurchases(Product product) {
-            this.storage.SetInt(this.GetKey(product.a()), 0);
+            this.storage.SetInt(this.GetKey(product.Id()), 0);
         }
         public void DecrementPurchase(Product product) {
             var num = this.GetPurchaseCount(product);
             num = System.Math.Max(0, num - 1);
-            this.storage.SetInt(this.GetKey(product.a()), num);
+            this.storage.SetInt(this.GetKey(product.Id()), num);
         }
         private string GetKey(string productId) {
             return string.Format(BillingStrings.GetString62(), this.KeyPrefix, productId);

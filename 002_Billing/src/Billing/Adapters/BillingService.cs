@@ -78,12 +78,12 @@ namespace Billing.Adapters {
         }
 
         public void A(Product product, string payload) {
-            if (product == null || !this.ids.ContainsStoreId(product.f())) {
-                this.Fail(ErrorCode.InvalidProduct, product == null ? null : product.a(), product);
+            if (product == null || !this.ids.ContainsStoreId(product.StoreId())) {
+                this.Fail(ErrorCode.InvalidProduct, product == null ? null : product.Id(), product);
             } else if (!this.IsReady()) {
-                this.Fail(ErrorCode.ServiceUnavailable, product.a(), product);
-            } else if (product.B() == ProductKind.NonConsumable && this.A(product) > 0) {
-                this.Fail(ErrorCode.AlreadyOwned, product.a(), product);
+                this.Fail(ErrorCode.ServiceUnavailable, product.Id(), product);
+            } else if (product.Kind() == ProductKind.NonConsumable && this.A(product) > 0) {
+                this.Fail(ErrorCode.AlreadyOwned, product.Id(), product);
             } else {
                 this.store.OnPurchaseFailed(this.ids.GetStoreId(product), payload);
             }
@@ -182,7 +182,7 @@ namespace Billing.Adapters {
             }
             foreach (var product in this.catalog.Products) {
                 if (!this.listing.ContainsKey(this.ids.GetStoreId(product))) {
-                    this.Log(ErrorCode.InvalidProduct, product.a());
+                    this.Log(ErrorCode.InvalidProduct, product.Id());
                 }
             }
             this.SetEnabled(true);
@@ -199,13 +199,13 @@ namespace Billing.Adapters {
             }
             if (this.transactions.RecordPurchase(product, receipt)) {
                 foreach (var priceSet in this.catalog.PriceSets) {
-                    if (priceSet.a().TryGetValue(product.a(), out var amount)) {
-                        this.A(priceSet.A(), amount);
+                    if (priceSet.Amounts().TryGetValue(product.Id(), out var amount)) {
+                        this.A(priceSet.Name(), amount);
                     }
                 }
                 this.prices.TryGetValue(productId, out var price);
                 this.listing.TryGetValue(productId, out var description);
-                this.recorder.RecordPurchase(product.a(), price, description == null ? string.Empty : description.Currency, receipt, signature);
+                this.recorder.RecordPurchase(product.Id(), price, description == null ? string.Empty : description.Currency, receipt, signature);
                 this.soldHandlers?.Invoke(new global::PurchaseOutcome(product, receipt));
             }
             this.store.OnProductChanged(product, receipt);
@@ -227,7 +227,7 @@ namespace Billing.Adapters {
         public void Consume(string productId) {
             var product = this.FromStore(productId);
             if (product != null) {
-                this.Fail(ErrorCode.UserCancelled, product.a(), product);
+                this.Fail(ErrorCode.UserCancelled, product.Id(), product);
             }
         }
 
@@ -258,7 +258,7 @@ namespace Billing.Adapters {
         public void Cancel(string productId) {
             var product = this.FromStore(productId);
             if (product != null) {
-                this.Fail(ErrorCode.PaymentDeclined, product.a(), product);
+                this.Fail(ErrorCode.PaymentDeclined, product.Id(), product);
             }
         }
 
