@@ -27,9 +27,9 @@ public class CatalogTests {
 		Assert.Equal(BillingPlatform.UnityEditor, editor.Platform);
 		Assert.Equal("no.ads", editor.FindProduct("no.ads").StoreId());
 
-		var json = JsonReader.A(android.Serialize());
+		var json = JsonReader.ToJson(android.Serialize());
 		var again = new ProductCatalog(json, RuntimePlatform.Android, new ConfigProvider());
-		Assert.Equal(json, JsonReader.A(again.Serialize()));
+		Assert.Equal(json, JsonReader.ToJson(again.Serialize()));
 		Assert.Equal(7, again.Products.Count);
 		Assert.Equal(ProductKind.Subscription, again.FindProduct("coins").Kind());
 	}

@@ -8,13 +8,13 @@ namespace Billing {
     /// double, bool and null.
     /// </summary>
     public static class JsonReader {
-        public static object A(string json) {
+        public static object Parse(string json) {
             using (var document = JsonDocument.Parse(json)) {
                 return Read(document.RootElement);
             }
         }
 
-        public static string A(object value) {
+        public static string ToJson(object value) {
             return JsonSerializer.Serialize(value);
         }
 

@@ -46,15 +46,15 @@ namespace Billing {
 namespace Billing {
     public class ProductInfo {
         public ProductInfo(string json) {
-            var dictionary = ProductFieldReader.a(json);
-            this.Id = ProductFieldReader.A(dictionary, BillingStrings.GetString43(), string.Empty);
-            var text = ProductFieldReader.A(dictionary, BillingStrings.GetString44(), string.Empty);
+            var dictionary = ProductFieldReader.ParseObject(json);
+            this.Id = ProductFieldReader.GetString(dictionary, BillingStrings.GetString43(), string.Empty);
+            var text = ProductFieldReader.GetString(dictionary, BillingStrings.GetString44(), string.Empty);
             if (System.Enum.IsDefined(typeof(ProductKind), text)) {
                 this.Type = (ProductKind)System.Enum.Parse(typeof(ProductKind), text);
             } else {
                 this.Type = ProductKind.FreeAlt;
             }
-            this.Name = ProductFieldReader.A(dictionary, BillingStrings.GetString45(), string.Empty);
+            this.Name = ProductFieldReader.GetString(dictionary, BillingStrings.GetString45(), string.Empty);
         }
         public ProductInfo(string id, ProductKind type, string name) {
             this.Id = id;

@@ -32,11 +32,11 @@ namespace Billing {
         }
 
         public string StoreId() {
-            return ProductFieldReader.A(this.data, this.platform.ToString(), this.id);
+            return ProductFieldReader.GetString(this.data, this.platform.ToString(), this.id);
         }
 
         public ProductKind Kind() {
-            return ProductFieldReader.a<ProductKind>(this.data, BillingStrings.GetString9());
+            return ProductFieldReader.GetEnum<ProductKind>(this.data, BillingStrings.GetString9());
         }
 
         public Dictionary<string, object> Data() {

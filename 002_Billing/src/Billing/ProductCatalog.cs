@@ -15,18 +15,18 @@ namespace Billing {
             this.Products = new List<Product>();
             this.PriceSets = new List<PriceSet>();
             this.logger = logger;
-            var dictionary = (Dictionary<string, object>)JsonReader.A(json);
-            this.AppKey = ProductFieldReader.A(dictionary, BillingStrings.GetString63(), string.Empty);
-            this.SecretKey = ProductFieldReader.A(dictionary, BillingStrings.GetString64(), string.Empty);
-            this.StorePlatform = ProductFieldReader.a<BillingPlatform>(dictionary, BillingStrings.GetString65());
-            this.PublicKey = ProductFieldReader.c<string>(dictionary, BillingStrings.GetString66());
-            this.UseSandbox = ProductFieldReader.C(dictionary, BillingStrings.GetString67());
-            this.EnableLogging = ProductFieldReader.C(dictionary, BillingStrings.GetString68());
-            this.VerifyReceipts = ProductFieldReader.C(dictionary, BillingStrings.GetString69());
-            this.LicenseKey = ProductFieldReader.c<string>(dictionary, BillingStrings.GetString70());
-            this.AllowUnverified = ProductFieldReader.C(dictionary, BillingStrings.GetString71());
-            this.SamsungMode = ProductFieldReader.a<SamsungAppsMode>(dictionary, BillingStrings.GetString72());
-            this.SamsungGroupId = ProductFieldReader.A(dictionary, BillingStrings.GetString73(), string.Empty);
+            var dictionary = (Dictionary<string, object>)JsonReader.Parse(json);
+            this.AppKey = ProductFieldReader.GetString(dictionary, BillingStrings.GetString63(), string.Empty);
+            this.SecretKey = ProductFieldReader.GetString(dictionary, BillingStrings.GetString64(), string.Empty);
+            this.StorePlatform = ProductFieldReader.GetEnum<BillingPlatform>(dictionary, BillingStrings.GetString65());
+            this.PublicKey = ProductFieldReader.GetValue<string>(dictionary, BillingStrings.GetString66());
+            this.UseSandbox = ProductFieldReader.GetBool(dictionary, BillingStrings.GetString67());
+            this.EnableLogging = ProductFieldReader.GetBool(dictionary, BillingStrings.GetString68());
+            this.VerifyReceipts = ProductFieldReader.GetBool(dictionary, BillingStrings.GetString69());
+            this.LicenseKey = ProductFieldReader.GetValue<string>(dictionary, BillingStrings.GetString70());
+            this.AllowUnverified = ProductFieldReader.GetBool(dictionary, BillingStrings.GetString71());
+            this.SamsungMode = ProductFieldReader.GetEnum<SamsungAppsMode>(dictionary, BillingStrings.GetString72());
+            this.SamsungGroupId = ProductFieldReader.GetString(dictionary, BillingStrings.GetString73(), string.Empty);
             switch (platform) {
                 case RuntimePlatform.Android:
                     {
@@ -121,7 +121,7 @@ namespace Billing {
 
         private void LoadPriceSets(Dictionary<string, object> addData) {
             this.PriceSets = new List<PriceSet>();
-            var priceSetsData = ProductFieldReader.A(addData, BillingStrings.GetString75());
+            var priceSetsData = ProductFieldReader.GetDictionary(addData, BillingStrings.GetString75());
             if (priceSetsData != null) {
                 using (var priceSetEnumerator = priceSetsData.GetEnumerator()) {
                     while (priceSetEnumerator.MoveNext()) {

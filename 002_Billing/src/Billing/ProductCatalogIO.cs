@@ -23,7 +23,7 @@ namespace Billing {
 		/// </summary>
 		public static List<ProductDescription> LoadProducts(string json) {
 			
-			Dictionary<string, object> products = (Dictionary<string, object>) JsonReader.A(json);
+			Dictionary<string, object> products = (Dictionary<string, object>) JsonReader.Parse(json);
 			
 			return ParseProducts(products);
 		}
@@ -44,13 +44,13 @@ namespace Billing {
 				
 				var description = new ProductDescription(
 					productId,
-					ProductFieldReader.A(fields, App.Billing.BillingStrings.GetString78(), string.Empty),
-					ProductFieldReader.A(fields, App.Billing.BillingStrings.GetString79(), string.Empty),
-					ProductFieldReader.A(fields, App.Billing.BillingStrings.GetString80(), string.Empty),
-					ProductFieldReader.A(fields, App.Billing.BillingStrings.GetString81(), string.Empty),
-					decimal.Parse(ProductFieldReader.A(fields, App.Billing.BillingStrings.GetString82(), string.Empty)),
-					ProductFieldReader.A(fields, App.Billing.BillingStrings.GetString83(), string.Empty),
-					ProductFieldReader.A(fields, App.Billing.BillingStrings.GetString84(), string.Empty)
+					ProductFieldReader.GetString(fields, App.Billing.BillingStrings.GetString78(), string.Empty),
+					ProductFieldReader.GetString(fields, App.Billing.BillingStrings.GetString79(), string.Empty),
+					ProductFieldReader.GetString(fields, App.Billing.BillingStrings.GetString80(), string.Empty),
+					ProductFieldReader.GetString(fields, App.Billing.BillingStrings.GetString81(), string.Empty),
+					decimal.Parse(ProductFieldReader.GetString(fields, App.Billing.BillingStrings.GetString82(), string.Empty)),
+					ProductFieldReader.GetString(fields, App.Billing.BillingStrings.GetString83(), string.Empty),
+					ProductFieldReader.GetString(fields, App.Billing.BillingStrings.GetString84(), string.Empty)
 					);
 
 				// Output follows the dictionary's key enumeration order.

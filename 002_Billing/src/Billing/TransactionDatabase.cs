@@ -66,7 +66,7 @@ namespace Billing {
             this.logger = logger;
             this.KeyPrefix = BillingStrings.GetString57();
             var text = storage.GetString(BillingStrings.GetString58(), BillingStrings.GetString59());
-            receipts = ProductFieldReader.A(text);
+            receipts = ProductFieldReader.ParseList(text);
         }
         public int GetPurchaseCount(Product product) {
             return this.storage.GetInt(this.GetKey(product.Id()), 0);
@@ -86,7 +86,7 @@ namespace Billing {
                     receipts.RemoveAt(0);
                 }
                 receipts.Add(transactionId);
-                this.storage.SetString(BillingStrings.GetString58(), JsonReader.A(receipts));
+                this.storage.SetString(BillingStrings.GetString58(), JsonReader.ToJson(receipts));
             }
             this.storage.SetInt(this.GetKey(product.Id()), num + 1);
             return true;
