@@ -22,7 +22,7 @@ public class StoreTests {
 		var catalog = new ProductCatalog(Inventory.Replace("\"GooglePlay\",", "\"" + storePlatform + "\","), platform, new ConfigProvider());
 		var host = new GameObject();
 		return new BillingCoordinator(new NativeStoreBridge(), new ConfigProvider(), new ReceiptVerifier(), new UnityBillingFactory(catalog, host),
-			catalog, host.AddComponent<UnibillUnityUtil>(), new NoOpStoreBinding()).A();
+			catalog, host.AddComponent<UnibillUnityUtil>(), new NoOpStoreBinding()).CreateService();
 	}
 
 	[Theory]
@@ -31,14 +31,14 @@ public class StoreTests {
 	public void EachStoreStartsDeclinesAndRestores(string storePlatform) {
 		var service = Service(storePlatform, RuntimePlatform.Android);
 		var heard = new List<string>();
-		service.A((bool ready) => heard.Add("ready " + ready));
-		service.A((ErrorCode code) => heard.Add(code.ToString()));
-		service.A((Product product) => heard.Add("failed " + product.Id()));
-		service.C((bool restored) => heard.Add("restored " + restored));
-		service.AddListener(() => heard.Add("state " + service.b()));
-		service.F().Initialize();
-		service.a("gold.large", "payload");
-		service.E();
+		service.AddReadyHandler((bool ready) => heard.Add("ready " + ready));
+		service.AddErrorHandler((ErrorCode code) => heard.Add(code.ToString()));
+		service.AddFailedHandler((Product product) => heard.Add("failed " + product.Id()));
+		service.AddRestoredHandler((bool restored) => heard.Add("restored " + restored));
+		service.AddListener(() => heard.Add("state " + service.State()));
+		service.CallbackRegistry().Initialize();
+		service.StartPurchase("gold.large", "payload");
+		service.Restore();
 		Assert.Equal(new[] { "state Succeeded", "ready True", "PaymentDeclined", "failed gold.large", "restored True" }, heard);
 	}
 
@@ -50,14 +50,14 @@ public class StoreTests {
 		BillingFacade.AddAvailabilityHandler(onMode);
 		try {
 			BillingFacade.BindCallbacks(service, null);
-			service.d();
+			service.Start();
 		} finally {
 			BillingFacade.RemoveAvailabilityHandler(onMode);
 		}
 		Assert.Equal(new[] { RestoreMode.Automatic }, modes);
-		Assert.Equal(Billing.PurchaseOutcome.Failed, service.b());
-		service.a("no.ads", "");
-		Assert.Equal(new[] { ErrorCode.Configuration, ErrorCode.ServiceUnavailable }, service.C());
+		Assert.Equal(Billing.PurchaseOutcome.Failed, service.State());
+		service.StartPurchase("no.ads", "");
+		Assert.Equal(new[] { ErrorCode.Configuration, ErrorCode.ServiceUnavailable }, service.ErrorCodes());
 	}
 
 	[Fact]

@@ -20,7 +20,7 @@ namespace Billing {
             this.recorder = recorder;
         }
 
-        public Adapters.BillingService A() {
+        public Adapters.BillingService CreateService() {
             var ids = new PlatformIdMap(this.catalog);
             var transactions = new TransactionLog(this.storage, this.logger);
             return new Adapters.BillingService(this.catalog, ids, transactions, this.Store(ids), this.storage, this.logger, this.recorder);

@@ -18,7 +18,7 @@ namespace Billing {
         /// </summary>
         public static BillingPlatform Platform() {
             if (service != null) {
-                return service.a().Platform;
+                return service.Catalog().Platform;
             } else {
                 return BillingPlatform.UnityEditor;
             }
@@ -28,7 +28,7 @@ namespace Billing {
             if (service != null) {
                 // Both a fresh success and a cached success count as ready, and any other outcome
                 // does not.
-                return service.b() == PurchaseOutcome.Succeeded || service.b() == PurchaseOutcome.SucceededCached;
+                return service.State() == PurchaseOutcome.Succeeded || service.State() == PurchaseOutcome.SucceededCached;
             } else {
                 return false;
             }
@@ -36,7 +36,7 @@ namespace Billing {
 
         /// <summary>
         /// Repeated calls build the service only once and reuse it after that, so purchasableItems
-        /// passed on a later call are ignored. Each call still runs d() on the existing service.
+        /// passed on a later call are ignored. Each call still runs Start() on the existing service.
         /// </summary>
         public static void Initialize(List<ProductDefinition> purchasableItems = null) {
             if (service == null) {
@@ -61,17 +61,17 @@ namespace Billing {
                     catalog,
                     util,
                     new Adapters.NoOpStoreBinding());
-                service = coordinator.A();
+                service = coordinator.CreateService();
                 // Callbacks are bound once, at creation, so handlers added at any time before or
                 // after Initialize still receive events.
                 BindCallbacks(service, coordinator);
             }
-            service.d();
+            service.Start();
         }
 
         public static ErrorCode[] GetTransactions() {
             if (service != null) {
-                return service.C().ToArray();
+                return service.ErrorCodes().ToArray();
             } else {
                 // Before Initialize this returns an empty array rather than null.
                 return new ErrorCode[0];
@@ -83,23 +83,23 @@ namespace Billing {
         /// service without a null check, so they throw if called before Initialize.
         /// </summary>
         public static Product[] GetPurchasedItems() {
-            return service.a().ProductList.ToArray();
+            return service.Catalog().ProductList.ToArray();
         }
 
         public static Product[] GetProducts() {
-            return service.a().NonConsumables.ToArray();
+            return service.Catalog().NonConsumables.ToArray();
         }
 
         public static Product[] GetUnpurchasedProducts() {
-            return service.a().Consumables.ToArray();
+            return service.Catalog().Consumables.ToArray();
         }
 
         public static Product[] GetRefundedProducts() {
-            return service.a().Subscriptions.ToArray();
+            return service.Catalog().Subscriptions.ToArray();
         }
 
         public static string[] GetRecentLogs() {
-            return service.D();
+            return service.RecentLogs();
         }
 
         /**
@@ -107,7 +107,7 @@ namespace Billing {
          */
         public static Product GetProduct(string productId) {
             if (service != null) {
-                return service.a().FindProduct(productId);
+                return service.Catalog().FindProduct(productId);
             } else {
                 return null;
             }
@@ -118,19 +118,19 @@ namespace Billing {
         /// </summary>
         public static void StartPurchase(Product item, string purchaseData = "") {
             if (service != null) {
-                service.A(item, purchaseData);
+                service.StartPurchase(item, purchaseData);
             }
         }
 
         public static void ConfirmPurchase(string productId, string purchaseData = "") {
             if (service != null) {
-                service.a(productId, purchaseData);
+                service.StartPurchase(productId, purchaseData);
             }
         }
 
         public static int GetProductCount(Product item) {
             if (service != null) {
-                return service.A(item);
+                return service.PurchaseCount(item);
             } else {
                 return 0;
             }
@@ -138,7 +138,7 @@ namespace Billing {
 
         public static int GetCountById(string productId) {
             if (service != null) {
-                return service.C(productId);
+                return service.PurchaseCount(productId);
             } else {
                 return 0;
             }
@@ -146,7 +146,7 @@ namespace Billing {
 
         public static decimal GetPrice(string productId) {
             if (service != null) {
-                return service.c(productId);
+                return service.Balance(productId);
             } else {
                 // Before Initialize every price reads as zero.
                 return new  decimal(0);
@@ -155,7 +155,7 @@ namespace Billing {
 
         public static void SetPrice(string productId, decimal amount) {
             if (service != null) {
-                service.A(productId, amount);
+                service.Credit(productId, amount);
             }
         }
 
@@ -167,48 +167,48 @@ namespace Billing {
             if (service == null) {
                 return false;
             }
-            return service.a(productId, amount);
+            return service.TryDebit(productId, amount);
         }
 
         public static void RestorePurchases() {
             if (service != null) {
-                service.E();
+                service.Restore();
             }
         }
 
         public static void Refresh() {
             if (service != null) {
-                service.e();
+                service.ResetPurchases();
             }
         }
 
         public static ICallbackRegistry GetState() {
-            return service.F();
+            return service.CallbackRegistry();
         }
 
         public static void BindCallbacks(Adapters.BillingService billing, BillingCoordinator coordinator) {
             // A successful bool maps to Default only for a fresh Succeeded outcome, and a cached
             // success maps to Manual. A failure maps to Automatic.
-            billing.A((bool success) => {
+            billing.AddReadyHandler((bool success) => {
                 if (stateHandlers != null) {
                     if (success) {
-                        stateHandlers(billing.b() == PurchaseOutcome.Succeeded ? RestoreMode.Default : RestoreMode.Manual);
+                        stateHandlers(billing.State() == PurchaseOutcome.Succeeded ? RestoreMode.Default : RestoreMode.Manual);
                     } else {
                         stateHandlers(RestoreMode.Automatic);
                     }
                 }
             });
 
-            billing.A(OnPurchaseOutcome);
-            billing.A(OnBillingError);
-            billing.B(OnProductRefunded);
-            billing.A(OnProductFailed);
-            billing.C(OnStatus);
+            billing.AddPurchaseHandler(OnPurchaseOutcome);
+            billing.AddErrorHandler(OnBillingError);
+            billing.AddRefundedHandler(OnProductRefunded);
+            billing.AddFailedHandler(OnProductFailed);
+            billing.AddRestoredHandler(OnStatus);
         }
 
 
         /// <summary>
-        /// The completed handlers receive res.A() before the outcome handlers receive the full
+        /// The completed handlers receive res.Product() before the outcome handlers receive the full
         /// result.
         /// </summary>
         static void OnPurchaseOutcome(global::PurchaseOutcome res) {

@@ -45,18 +45,18 @@ namespace Billing.Adapters {
             this.recorder = recorder;
         }
 
-        public ProductCatalog a() {
+        public ProductCatalog Catalog() {
             return this.catalog;
         }
 
-        public PurchaseOutcome b() {
+        public PurchaseOutcome State() {
             return this.state;
         }
 
         /// <summary>
         /// Starts the store once; without a store the service fails.
         /// </summary>
-        public void d() {
+        public void Start() {
             if (this.started) {
                 return;
             }
@@ -69,67 +69,67 @@ namespace Billing.Adapters {
             }
         }
 
-        public List<ErrorCode> C() {
+        public List<ErrorCode> ErrorCodes() {
             return this.codes;
         }
 
-        public string[] D() {
+        public string[] RecentLogs() {
             return this.messages.ToArray();
         }
 
-        public void A(Product product, string payload) {
+        public void StartPurchase(Product product, string payload) {
             if (product == null || !this.ids.ContainsStoreId(product.StoreId())) {
                 this.Fail(ErrorCode.InvalidProduct, product == null ? null : product.Id(), product);
             } else if (!this.IsReady()) {
                 this.Fail(ErrorCode.ServiceUnavailable, product.Id(), product);
-            } else if (product.Kind() == ProductKind.NonConsumable && this.A(product) > 0) {
+            } else if (product.Kind() == ProductKind.NonConsumable && this.PurchaseCount(product) > 0) {
                 this.Fail(ErrorCode.AlreadyOwned, product.Id(), product);
             } else {
                 this.store.OnPurchaseFailed(this.ids.GetStoreId(product), payload);
             }
         }
 
-        public void a(string productId, string payload) {
+        public void StartPurchase(string productId, string payload) {
             var product = this.catalog.FindProduct(productId);
             if (product == null) {
                 this.Fail(ErrorCode.InvalidProduct, productId, null);
             } else {
-                this.A(product, payload);
+                this.StartPurchase(product, payload);
             }
         }
 
-        public int A(Product product) {
+        public int PurchaseCount(Product product) {
             return this.transactions.GetPurchaseCount(product);
         }
 
-        public int C(string productId) {
+        public int PurchaseCount(string productId) {
             var product = this.catalog.FindProduct(productId);
-            return product == null ? 0 : this.A(product);
+            return product == null ? 0 : this.PurchaseCount(product);
         }
 
         /// <summary>
         /// The balance named by a price set, kept in the preference store.
         /// </summary>
-        public decimal c(string name) {
+        public decimal Balance(string name) {
             return decimal.Parse(this.storage.GetString(BalanceKeyPrefix + name, "0"), CultureInfo.InvariantCulture);
         }
 
-        public void A(string name, decimal amount) {
-            this.storage.SetString(BalanceKeyPrefix + name, (this.c(name) + amount).ToString(CultureInfo.InvariantCulture));
+        public void Credit(string name, decimal amount) {
+            this.storage.SetString(BalanceKeyPrefix + name, (this.Balance(name) + amount).ToString(CultureInfo.InvariantCulture));
         }
 
         /// <summary>
         /// Debits the balance, unless that would take it below zero.
         /// </summary>
-        public bool a(string name, decimal amount) {
-            if (this.c(name) - amount < 0) {
+        public bool TryDebit(string name, decimal amount) {
+            if (this.Balance(name) - amount < 0) {
                 return false;
             }
-            this.A(name, -amount);
+            this.Credit(name, -amount);
             return true;
         }
 
-        public void E() {
+        public void Restore() {
             if (this.IsReady()) {
                 this.store.OnRestoreCompleted();
             } else {
@@ -137,22 +137,22 @@ namespace Billing.Adapters {
             }
         }
 
-        public void e() {
+        public void ResetPurchases() {
             foreach (var product in this.catalog.Products) {
                 this.transactions.ResetPurchases(product);
             }
         }
 
-        public ICallbackRegistry F() {
+        public ICallbackRegistry CallbackRegistry() {
             return this;
         }
 
-        public void A(Action<bool> handler) { this.readyHandlers += handler; }
-        public void A(Action<global::PurchaseOutcome> handler) { this.soldHandlers += handler; }
-        public void A(Action<ErrorCode> handler) { this.errorHandlers += handler; }
-        public void B(Action<Product> handler) { this.refundedHandlers += handler; }
-        public void A(Action<Product> handler) { this.failedHandlers += handler; }
-        public void C(Action<bool> handler) { this.restoredHandlers += handler; }
+        public void AddReadyHandler(Action<bool> handler) { this.readyHandlers += handler; }
+        public void AddPurchaseHandler(Action<global::PurchaseOutcome> handler) { this.soldHandlers += handler; }
+        public void AddErrorHandler(Action<ErrorCode> handler) { this.errorHandlers += handler; }
+        public void AddRefundedHandler(Action<Product> handler) { this.refundedHandlers += handler; }
+        public void AddFailedHandler(Action<Product> handler) { this.failedHandlers += handler; }
+        public void AddRestoredHandler(Action<bool> handler) { this.restoredHandlers += handler; }
 
         public void AddListener(Action<string> listener) { this.messageListeners += listener; }
         public void RemoveListener(Action<string> listener) { this.messageListeners -= listener; }
@@ -160,7 +160,7 @@ namespace Billing.Adapters {
         public void RemoveListener(Action listener) { this.stateListeners -= listener; }
 
         public void Initialize() {
-            this.d();
+            this.Start();
         }
 
         /// <summary>
@@ -200,7 +200,7 @@ namespace Billing.Adapters {
             if (this.transactions.RecordPurchase(product, receipt)) {
                 foreach (var priceSet in this.catalog.PriceSets) {
                     if (priceSet.Amounts().TryGetValue(product.Id(), out var amount)) {
-                        this.A(priceSet.Name(), amount);
+                        this.Credit(priceSet.Name(), amount);
                     }
                 }
                 this.prices.TryGetValue(productId, out var price);
