@@ -1,10 +1,10 @@
 // Stand-in for the Amazon Appstore billing plug-in. It takes no payment: asked to sell, it always
 // declines; asked to restore, it has nothing to restore.
 namespace Billing.Adapters {
-    class x : IProductCatalog {
+    class AmazonPlugin : IProductCatalog {
         private CatalogEntry store;
 
-        public x(ProductCatalog catalog) {
+        public AmazonPlugin(ProductCatalog catalog) {
         }
 
         public void AddProduct(CatalogEntry entry) {

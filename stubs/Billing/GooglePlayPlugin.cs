@@ -1,7 +1,7 @@
 // Stand-in for the Google Play billing plug-in. It takes no payment: asked to sell, it always
 // declines; asked to restore, it has nothing to restore.
 namespace Billing.Adapters {
-    class Z : IStoreCallbacks {
+    class GooglePlayPlugin : IStoreCallbacks {
         private RestoreRequest store;
 
         public void Restore(RestoreRequest request, string message, string[] productIds) {

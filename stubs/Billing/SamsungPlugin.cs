@@ -1,7 +1,7 @@
 // Stand-in for the Samsung Apps billing plug-in. It takes no payment: asked to sell, it always
 // declines; asked to restore, it has nothing to restore.
 namespace Billing.Adapters {
-    class z : IStoreErrorHandler {
+    class SamsungPlugin : IStoreErrorHandler {
         private BillingFailure store;
 
         public void OnError(BillingFailure failure) {

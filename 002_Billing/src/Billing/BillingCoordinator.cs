@@ -32,9 +32,9 @@ namespace Billing {
         private IPurchaseObserver Store(PlatformIdMap ids) {
             switch (this.catalog.Platform) {
                 case BillingPlatform.GooglePlay:
-                    return new RestoreRequest(this.storeFacade.GetRestoreCallbacks(), ids);
+                    return new RestoreRequest(this.storeFacade.GetStoreCallbacks(), ids);
                 case BillingPlatform.AmazonAppstore:
-                    return new CatalogEntry(this.storeFacade.GetCallbacks(), ids);
+                    return new CatalogEntry(this.storeFacade.GetProductCatalog(), ids);
                 case BillingPlatform.SamsungApps:
                     return new Adapters.BillingFailure(this.storeFacade.GetErrorHandler(), ids);
                 default:

@@ -1,16 +1,12 @@
 namespace Billing
 {
-	/// <summary>
-	/// Go by the return types: GetCallbacks returns the catalogue and GetPurchaseService returns
-	/// the transaction manager.
-	/// </summary>
 	public interface IStoreFacade
 	{
-		IStoreCallbacks GetRestoreCallbacks();
-		IProductCatalog GetCallbacks();
-		ITransactionManager GetPurchaseService();
+		IStoreCallbacks GetStoreCallbacks();
+		IProductCatalog GetProductCatalog();
+		ITransactionManager GetTransactionManager();
 		IStoreErrorHandler GetErrorHandler();
-		IScheduler GetProductKind();
-		IEventTracker GetDeviceInfo(IDeviceInfo device);
+		IScheduler GetScheduler();
+		IEventTracker GetEventTracker(IDeviceInfo device);
 	}
 }

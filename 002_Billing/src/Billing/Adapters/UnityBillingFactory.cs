@@ -12,28 +12,28 @@ namespace Billing.Adapters {
             this.gameObject = gameObject;
         }
 
-        public IStoreCallbacks GetRestoreCallbacks() {
-            return new Z();
+        public IStoreCallbacks GetStoreCallbacks() {
+            return new GooglePlayPlugin();
         }
-        public IProductCatalog GetCallbacks() {
-            return new x(this.catalog);
+        public IProductCatalog GetProductCatalog() {
+            return new AmazonPlugin(this.catalog);
         }
-        public ITransactionManager GetPurchaseService() {
+        public ITransactionManager GetTransactionManager() {
             throw new NotSupportedException();
         }
         public IStoreErrorHandler GetErrorHandler() {
-            return new z();
+            return new SamsungPlugin();
         }
-        public IScheduler GetProductKind() {
+        public IScheduler GetScheduler() {
             if (this.scheduler == null) {
                 this.scheduler = this.gameObject.AddComponent<UnityLevelLoadListener>();
             }
             return this.scheduler;
         }
 
-        public IEventTracker GetDeviceInfo(IDeviceInfo deviceInfo) {
+        public IEventTracker GetEventTracker(IDeviceInfo deviceInfo) {
             if (this.eventTracker == null) {
-                this.eventTracker = new C(deviceInfo);
+                this.eventTracker = new LogEventTracker(deviceInfo);
             }
             return this.eventTracker;
         }

@@ -5,10 +5,10 @@ namespace Billing.Adapters {
     /// <summary>
     /// Writes each event, with the device's platform, to the host's log.
     /// </summary>
-    class C : IEventTracker {
+    class LogEventTracker : IEventTracker {
         private IDeviceInfo deviceInfo;
 
-        public C(IDeviceInfo deviceInfo) {
+        public LogEventTracker(IDeviceInfo deviceInfo) {
             this.deviceInfo = deviceInfo;
         }
 
