@@ -149,7 +149,7 @@ namespace Billing {
                 return service.Balance(productId);
             } else {
                 // Before Initialize every price reads as zero.
-                return new  decimal(0);
+                return decimal.Zero;
             }
         }
 

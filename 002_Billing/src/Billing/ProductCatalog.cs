@@ -80,11 +80,11 @@ namespace Billing {
             if (additionalProducts != null) {
                 using (var definitionEnumerator = additionalProducts.GetEnumerator()) {
                     while (definitionEnumerator.MoveNext()) {
-                        var current2 = definitionEnumerator.Current;
-                        var product = new Product(current2.Id(), new Dictionary<string, object> {
+                        var definition = definitionEnumerator.Current;
+                        var product = new Product(definition.Id(), new Dictionary<string, object> {
                             {
                                 BillingStrings.GetString9(),
-                                current2.Kind().ToString()
+                                definition.Kind().ToString()
                             }
                         }, this.Platform);
                         if (!this.Products.Exists(p => p.Id() == product.Id())) {
@@ -129,8 +129,8 @@ namespace Billing {
                         var prices = new Dictionary<string, decimal>();
                         using (var priceEnumerator = ((Dictionary<string, object>)current.Value).GetEnumerator()) {
                             while (priceEnumerator.MoveNext()) {
-                                var current2 = priceEnumerator.Current;
-                                prices.Add(current2.Key, decimal.Parse(current2.Value.ToString()));
+                                var price = priceEnumerator.Current;
+                                prices.Add(price.Key, decimal.Parse(price.Value.ToString()));
                             }
                         }
                         this.PriceSets.Add(new PriceSet(current.Key, prices));
@@ -167,15 +167,15 @@ namespace Billing {
             var priceSetsData = new Dictionary<string, object>();
             using (var priceSetEnumerator = this.PriceSets.GetEnumerator()) {
                 while (priceSetEnumerator.MoveNext()) {
-                    var current2 = priceSetEnumerator.Current;
+                    var priceSet = priceSetEnumerator.Current;
                     var prices = new Dictionary<string, object>();
-                    using (var priceEnumerator = current2.Amounts().GetEnumerator()) {
+                    using (var priceEnumerator = priceSet.Amounts().GetEnumerator()) {
                         while (priceEnumerator.MoveNext()) {
-                            var current3 = priceEnumerator.Current;
-                            prices.Add(current3.Key, current3.Value);
+                            var price = priceEnumerator.Current;
+                            prices.Add(price.Key, price.Value);
                         }
                     }
-                    priceSetsData.Add(current2.Name(), prices);
+                    priceSetsData.Add(priceSet.Name(), prices);
                 }
             }
             dictionary.Add(BillingStrings.GetString75(), priceSetsData);

@@ -4,7 +4,7 @@ namespace Billing.Adapters {
 	/// This recorder accepts every purchase and records nothing.
 	/// </summary>
 	public class NoOpStoreBinding : IPurchaseRecorder {
-		public void RecordPurchase(string c, decimal d, string e, string f, string g) {
+		public void RecordPurchase(string productId, decimal price, string currency, string receipt, string signature) {
 		}
 	}
 }

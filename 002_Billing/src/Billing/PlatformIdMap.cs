@@ -35,8 +35,8 @@ namespace Billing {
             return this.storeIdsById[product.Id()];
         }
         public Product GetProduct(string storeId) {
-            string text = this.idsByStoreId[storeId];
-            return this.Catalog.FindProduct(text);
+            string productId = this.idsByStoreId[storeId];
+            return this.Catalog.FindProduct(productId);
         }
         public bool ContainsStoreId(string storeId) {
             return this.idsByStoreId.ContainsKey(storeId);
