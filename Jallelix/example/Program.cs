@@ -6,7 +6,7 @@ using Jallelix;
 using Jallelix.Messages;
 using Jallelix.Security;
 
-// Usage: dotnet run --project 001_Jallelix/example -- <64 hex chars> <auth code>
+// Usage: dotnet run --project Jallelix/example -- <64 hex chars> <auth code>
 if (args.Length != 2) {
 	Console.Error.WriteLine("usage: <64 upper-case hex characters> <auth code>");
 	return 1;

@@ -3,7 +3,7 @@ using System.Linq;
 using Billing;
 
 // The Unity host's part: handlers that print, then the calls a game makes.
-// Usage: dotnet run --project 002_Billing/example -- <product ids...>
+// Usage: dotnet run --project Billing/example -- <product ids...>
 BillingFacade.AddAvailabilityHandler((RestoreMode mode) => Console.WriteLine("ready: " + mode));
 BillingFacade.AddAvailabilityHandler((global::PurchaseOutcome sold) => Console.WriteLine("sold: " + sold.Product().Id() + " receipt " + sold.Receipt()));
 BillingFacade.AddAvailabilityHandler((ErrorCode code) => Console.WriteLine("error: " + code));
