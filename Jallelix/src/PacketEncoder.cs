@@ -1,6 +1,6 @@
 using System;
 using System.IO;
-using LZ4s;
+using LZ4;
 
 namespace Jallelix {
 	public sealed class PacketEncoder {

@@ -1,10 +1,10 @@
-// Stand-in for the LZ4s library that PacketEncoder calls: hands on to the NuGet package
+// Stand-in for the LZ4 library that PacketEncoder calls: hands on to the NuGet package
 // K4os.Compression.LZ4.
 using System;
 using System.IO;
 using K4os.Compression.LZ4;
 
-namespace LZ4s {
+namespace LZ4 {
 	public static class LZ4Codec {
 		public static Int32 Encode32HC(Byte[] input, Int32 inputOffset, Int32 inputLength, Byte[] output, Int32 outputOffset, Int32 outputLength) {
 			return K4os.Compression.LZ4.LZ4Codec.Encode(input, inputOffset, inputLength, output, outputOffset, outputLength, LZ4Level.L09_HC);
